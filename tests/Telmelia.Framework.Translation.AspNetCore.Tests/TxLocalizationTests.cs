@@ -3,11 +3,14 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.Encodings.Web;
+using Microsoft.AspNetCore.Html;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using Telmelia.Framework.Translation.AspNetCore.CultureFallback;
 using Telmelia.Framework.Translation.AspNetCore.DependencyInjection;
 using Telmelia.Framework.Translation.AspNetCore.Testing;
+using Telmelia.Framework.Translation.AspNetCore.View;
 using Xunit;
 
 namespace Telmelia.Framework.Translation.AspNetCore.Tests
@@ -105,6 +108,7 @@ namespace Telmelia.Framework.Translation.AspNetCore.Tests
     [Theory]
     [InlineData("", "de-AT", "de|en|")]
     [InlineData("", "en-US", "en|")]
+    [InlineData("en", "de-AT", "de|")]
     public void DefaultCultureFallbackStrategy_WalksParentsWithEnglishBeforeInvariant(
         string sourceCodeCulture, string culture, string expected)
     {
@@ -114,6 +118,19 @@ namespace Telmelia.Framework.Translation.AspNetCore.Tests
           .GetRequiredService<ICultureFallbackStrategy>();
 
       Assert.Equal(expected, string.Join("|", strategy.Get(new CultureInfo(culture)).Select(c => c.Name)));
+    }
+
+    [Fact]
+    public void ViewLocalizer_WritesTranslationMarkupAndEncodesPlainArguments()
+    {
+      SetCulture("de");
+      ITxViewLocalizer viewLocalizer = Build(new Dictionary<string, string> { ["de"] = "{\"1.3\": \"Hallo <b>{0}</b> {1}\"}" })
+          .GetRequiredService<ITxViewLocalizer>();
+      var writer = new StringWriter();
+
+      viewLocalizer.Tx("Hello <b>{0}</b> {1}", 1, 3, "<script>", new HtmlString("<i>x</i>")).WriteTo(writer, HtmlEncoder.Default);
+
+      Assert.Equal("Hallo <b>&lt;script&gt;</b> <i>x</i>", writer.ToString());
     }
 
     [Fact]

@@ -44,7 +44,7 @@ namespace Telmelia.Framework.Translation.AspNetCore.CultureFallback
           cultureInfo.Parent.Equals(CultureInfo.InvariantCulture)
           && !cultureInfo.Equals(_options.SourceCodeCulture)
           && !cultureInfo.Equals(_fallbackCulture)
-          && _options.SourceCodeCulture != _fallbackCulture
+          && !_options.SourceCodeCulture.Equals(_fallbackCulture)
       )
       {
         return _fallbackCulture; // As a fallback in case the application is not within the code scope after singular culture

@@ -4,12 +4,13 @@ using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.Extensions.Options;
 using Telmelia.Framework.Translation.Core.Interfaces;
 using Telmelia.Framework.Translation.AspNetCore.CultureFallback;
+using Telmelia.Framework.Translation.AspNetCore.View;
 
 namespace Telmelia.Framework.Translation.AspNetCore.DependencyInjection
 {
   /// <summary>
-  /// Registers the localizer, the language provider, the fallback strategy and the translation
-  /// factory as singletons.
+  /// Registers the localizer, the view localizer, the language provider, the fallback strategy and
+  /// the translation factory as singletons.
   /// </summary>
   public static class TxLocalizationServiceCollectionExtensions
   {
@@ -27,6 +28,7 @@ namespace Telmelia.Framework.Translation.AspNetCore.DependencyInjection
       // TryAdd keeps any implementation registered earlier, so custom replacements must be added
       // before this call.
       serviceCollection.TryAddSingleton<ITxLocalizer, TxLocalizer>();
+      serviceCollection.TryAddSingleton<ITxViewLocalizer, TxViewLocalizer>();
 
       serviceCollection.TryAddSingleton<ITxAspNetCoreLanguageProvider, TxAspNetCoreLanguageProvider>();
       serviceCollection.TryAddSingleton<ICultureFallbackStrategy, DefaultCultureFallbackStrategy>();
