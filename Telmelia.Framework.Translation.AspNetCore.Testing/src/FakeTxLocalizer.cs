@@ -17,13 +17,13 @@ namespace Telmelia.Framework.Translation.AspNetCore.Testing
         /// Read on every access, so a culture change on the current thread between calls takes
         /// effect.
         /// </summary>
-        private static CultureInfo _currentUICulture => CultureInfo.CurrentUICulture;
-        private readonly TranslationFactoryOptions _TranslationFactoryOptions;
+        private static CultureInfo CurrentUICulture => CultureInfo.CurrentUICulture;
+        private readonly TranslationFactoryOptions _translationFactoryOptions;
 
-        public FakeTxLocalizer(IOptions<TranslationFactoryOptions> TranslationFactoryOptions)
+        public FakeTxLocalizer(IOptions<TranslationFactoryOptions> translationFactoryOptions)
         {
-            _TranslationFactoryOptions = TranslationFactoryOptions?.Value ??
-                throw new ArgumentNullException(nameof(TranslationFactoryOptions));
+            _translationFactoryOptions = translationFactoryOptions?.Value ??
+                throw new ArgumentNullException(nameof(translationFactoryOptions));
         }
 
         public LocalizedString Tx(string inputText, int productId, int translationIndex)
@@ -32,7 +32,7 @@ namespace Telmelia.Framework.Translation.AspNetCore.Testing
             var id = $"{productId}.{translationIndex}";
             // Exact culture match only: "en-US" and "en" are not equal, so a neutral or specific
             // variant still gets the marker.
-            if (_TranslationFactoryOptions.SourceCodeCulture.Equals(_currentUICulture))
+            if (_translationFactoryOptions.SourceCodeCulture.Equals(CurrentUICulture))
                 return new LocalizedString(inputText, inputText, true, id);
             else
                 return new LocalizedString(inputText, FormatFakeTranslationValue(inputText), false, id);
@@ -42,12 +42,12 @@ namespace Telmelia.Framework.Translation.AspNetCore.Testing
         {
             _ = inputText ?? throw new ArgumentNullException(nameof(inputText));
             var id = $"{productId}.{translationIndex}";
-            if (_TranslationFactoryOptions.SourceCodeCulture.Equals(_currentUICulture))
-                return new LocalizedString(inputText, TxFormatter.Format(inputText, _currentUICulture, arguments), true, id);
+            if (_translationFactoryOptions.SourceCodeCulture.Equals(CurrentUICulture))
+                return new LocalizedString(inputText, TxFormatter.Format(inputText, CurrentUICulture, arguments), true, id);
             else
-                return new LocalizedString(inputText, FormatFakeTranslationValue(TxFormatter.Format(inputText, _currentUICulture, arguments)), false, id);
+                return new LocalizedString(inputText, FormatFakeTranslationValue(TxFormatter.Format(inputText, CurrentUICulture, arguments)), false, id);
         }
         private static string FormatFakeTranslationValue(string value)
-            => $"TxLocalizer[[{_currentUICulture.Name}, {_currentUICulture.Name}, {value}]]";
+            => $"TxLocalizer[[{CurrentUICulture.Name}, {CurrentUICulture.Name}, {value}]]";
     }
 }

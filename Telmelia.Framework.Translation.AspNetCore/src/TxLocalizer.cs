@@ -14,19 +14,19 @@ namespace Telmelia.Framework.Translation.AspNetCore
   /// </summary>
   public class TxLocalizer : ITxLocalizer
   {
-    private readonly TranslationFactoryOptions _TranslationFactoryOptions;
+    private readonly TranslationFactoryOptions _translationFactoryOptions;
     private readonly ITxAspNetCoreLanguageProvider _languageProvider;
     private readonly ILogger<TxLocalizer> _logger;
 
-    public TxLocalizer(IOptions<TranslationFactoryOptions> TranslationFactoryOptions,
+    public TxLocalizer(IOptions<TranslationFactoryOptions> translationFactoryOptions,
                       ITxAspNetCoreLanguageProvider languageProvider, ILogger<TxLocalizer> logger)
     {
-      if (TranslationFactoryOptions?.Value is null)
+      if (translationFactoryOptions?.Value is null)
       {
-        throw new ArgumentNullException(nameof(TranslationFactoryOptions));
+        throw new ArgumentNullException(nameof(translationFactoryOptions));
       }
 
-      _TranslationFactoryOptions = TranslationFactoryOptions.Value;
+      _translationFactoryOptions = translationFactoryOptions.Value;
       _languageProvider = languageProvider ?? throw new ArgumentNullException(nameof(languageProvider));
       _logger = logger ?? throw new ArgumentNullException(nameof(logger));
     }
@@ -90,7 +90,7 @@ namespace Telmelia.Framework.Translation.AspNetCore
       {
         // For the source code culture, a missing override is expected because the source text
         // already is that language, so it is logged only at Debug. Other cultures log a Warning.
-        if (culture.Equals(_TranslationFactoryOptions.SourceCodeCulture))
+        if (culture.Equals(_translationFactoryOptions.SourceCodeCulture))
         {
           _logger.LogSourceCodeOverrideResourceFileMissing(inputText, searchLocation, culture);
         }
@@ -106,7 +106,7 @@ namespace Telmelia.Framework.Translation.AspNetCore
 
       if (translation is null)
       {
-        if (culture.Equals(_TranslationFactoryOptions.SourceCodeCulture))
+        if (culture.Equals(_translationFactoryOptions.SourceCodeCulture))
         {
           _logger.LogSourceCodeOverrideTranslationMissing(inputText, searchLocation, culture);
           // This returns early so the Warning below is not also logged.
