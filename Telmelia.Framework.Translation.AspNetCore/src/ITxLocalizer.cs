@@ -8,17 +8,17 @@ namespace Telmelia.Framework.Translation.AspNetCore
 	public interface ITxLocalizer
 	{
 		/// <summary>
-		/// Translates the given text with Telmelia.Framework.Translation.AspNetCore.ITxLocalizer.Tx(System.String,System.Int32,System.Int32)
-		/// . Additionally it stores the translation location as ResourceLocation in the result instance.
+		/// Translates the given text with <see cref="Tx(string, int, int)"/>.
+		/// Additionally it stores the translation location as <see cref="LocalizedString.SearchedLocation"/> in the result instance.
 		/// </summary>
 		/// <param name="productId">The product id given to the extension. This param is equal to index B</param>
 		/// <param name="translationIndex">The translation id given to the extension</param>
 		LocalizedString Tx(string text, int productId, int translationIndex);
 
 		/// <summary>
-		/// Translates the given text with Telmelia.Framework.Translation.AspNetCore.ITxLocalizer.Tx(System.String,System.Int32,System.Int32)
-		/// and formats the translated text with System.String.Format(System.String,System.Array).
-		/// Additionally it stores the translation location as ResourceLocation in the result instance.
+		/// Translates the given text with <see cref="Tx(string, int, int)"/>
+		/// and formats the translated text with <see cref="string.Format(string, object[])"/>.
+		/// Additionally it stores the translation location as <see cref="LocalizedString.SearchedLocation"/> in the result instance.
 		/// </summary>
 		/// <param name="productId">The product id given to the extension. This param is equal to index B</param>
 		/// <param name="translationIndex">The translation id given to the extension</param>
