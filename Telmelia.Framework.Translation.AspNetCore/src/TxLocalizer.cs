@@ -66,10 +66,9 @@ namespace Telmelia.Framework.Translation.AspNetCore
       string searchLocation = GetSearchLocation(firstId, secondId);
       string translationText = GetTranslationText(inputText, firstId, secondId, searchLocation);
 
-      CultureInfo culture = CultureInfo.CurrentCulture;
       // The source text is formatted with the arguments too, so its placeholders must match those
       // of the translations.
-      string value = TxFormatter.Format(translationText ?? inputText, culture, arguments);
+      string value = TxFormatter.Format(translationText ?? inputText, CultureInfo.CurrentCulture, arguments);
 
       return new LocalizedString(
           inputText,
