@@ -1,4 +1,3 @@
-using System;
 using System.Globalization;
 
 namespace Telmelia.Framework.Translation.Core
@@ -10,8 +9,6 @@ namespace Telmelia.Framework.Translation.Core
   {
     public static string Format(string format, CultureInfo culture, object[] arguments)
     {
-      _ = format ?? throw new ArgumentNullException(nameof(format));
-
       return string.Format(culture, format, arguments);
     }
   }
